@@ -97,6 +97,7 @@ public class GameOver : MonoBehaviour {
 		levelTxt.transform.GetComponent<TextMesh>().text = ""+PlayerPrefs.GetInt("Level");
 		timeTxt.transform.GetComponent<TextMesh>().text = " "+PlayerPrefs.GetInt("Time")+" Sec";
 		earningTxt.transform.GetComponent<TextMesh>().text = " $ "+PlayerPrefs.GetInt("Earning");
+		totalEarningTxt.transform.GetComponent<TextMesh>().text = " $ "+totalEarning;
     }
 	void Update(){
 		if(Application.platform == RuntimePlatform.Android){

@@ -91,6 +91,7 @@ public class HudCameraScript : MonoBehaviour {
 		timeRemaning.text  = " "+(int)mytime+" Sec";
 		mAudioSource1 = Vehicle.AddComponent<AudioSource>();
 		mAudioSource1.rolloffMode = AudioRolloffMode.Linear;
+		mAudioSource2 = Vehicle.AddComponent<AudioSource>();
 		levelStrip.GetComponent<SpriteRenderer>().sprite = (Sprite) Resources.Load("2D/LevelSelection/Levels Text/l"+PlayerPrefs.GetInt("Level"),typeof(Sprite));
 		// Both tweens last 1 s. The strip slides in at 1 s and starts sliding out at 2 s, just as
 		// the first tween ends.
@@ -162,6 +163,13 @@ public class HudCameraScript : MonoBehaviour {
 	public void PauseButton(){
 		skipbtn.SetActive(false);
 		pauseFunction();
+	}
+	public void SkipButton(){
+		gameOver = true;
+		PlayerPrefs.SetInt("Earning",0);
+		PlayerPrefs.SetInt("Time",0);
+		PlayerPrefs.SetString("GameOver","LevelSkipped");
+		Application.LoadLevel("Game Over");
 	}
 	public void gameCalculation(){
 		if(!isPause){
