@@ -41,7 +41,10 @@ public static class Player {
 					Wait(0f);
 					break;
 				case "call":
-					objects.Values.Select(o => o.GetComponent(word[1])).First(c => c != null).Receive(word[2], word.Length > 3 ? word[3] : null);
+					Component component = objects.Values.Select(o => o.GetComponent(word[1])).First(c => c != null);
+					if (component.GetType().GetMethod(word[2]) == null)
+						Console.WriteLine(word[1] + " has no method " + word[2]);
+					component.Receive(word[2], word.Length > 3 ? word[3] : null);
 					break;
 				case "enter":
 				case "exit":
