@@ -99,7 +99,7 @@ public class GameTests {
 
 	[Fact]
 	public void PauseHoldsTheCountdownUntilResume() {
-		string output = Play("Level1", "set Level 1", "wait 1.5", "call HudCameraScript PauseButton", "wait 2", "show timeRemaning", "show pauseMenu", "show skipbtn", "show Vehicle", "call HudCameraScript resumeFunction", "wait 1");
+		string output = Play("Level1", "set Level 1", "wait 1.5", "call HudCameraScript PauseButton", "wait 2", "show timeRemaning", "show pauseMenu", "show skipbtn", "call HudCameraScript resumeFunction", "wait 1");
 		Assert.Contains("text \" 98 Sec\"", output);
 		Assert.Contains("pauseMenu: active", output);
 		Assert.Contains("skipbtn: inactive", output);
