@@ -57,10 +57,11 @@ public class GameOver : MonoBehaviour {
 		}
 		if(PlayerPrefs.GetString("GameOver") == "LevelSkipped"){
 			GoogleAnalytics.instance.LogScreen("LevelSkipped = "+PlayerPrefs.GetInt("Level"));
-			// A skip adds one to UnlockedLevel whatever its current value, and only below level
-			// 15. At level 15 neither the skip dialog nor its Next button appears.
+			// A skip unlocks the next level only when the skipped level is the highest unlocked, and
+			// only below level 15. At level 15 neither the skip dialog nor its Next button appears.
 			if(PlayerPrefs.GetInt("Level")<15){
-			PlayerPrefs.SetInt("UnlockedLevel",PlayerPrefs.GetInt("UnlockedLevel")+1);
+			if(PlayerPrefs.GetInt("UnlockedLevel")==PlayerPrefs.GetInt("Level"))
+				PlayerPrefs.SetInt("UnlockedLevel",PlayerPrefs.GetInt("UnlockedLevel")+1);
 			skipLevelDialogue.SetActive(true);
 			NextBtnSkip.SetActive(true);
 			}
@@ -74,9 +75,8 @@ public class GameOver : MonoBehaviour {
 			mAudioSource2 = gameObject.AddComponent<AudioSource>();
 			mAudioSource2.clip = levelCompleteClip;
 			mAudioSource2.Play();
-			// RateUs only gates level 3. Levels 6, 9, 12 and 15 slide the dialog in even after the
-			// player has rated.
-			if((PlayerPrefs.GetInt("RateUs")==0 && PlayerPrefs.GetInt("Level")==3) || (PlayerPrefs.GetInt("Level")==6) || PlayerPrefs.GetInt("Level")==9 || PlayerPrefs.GetInt("Level")==12 || PlayerPrefs.GetInt("Level")==15){
+			// Levels 3, 6, 9, 12 and 15 slide the dialog in until the player has rated.
+			if(PlayerPrefs.GetInt("RateUs")==0 && (PlayerPrefs.GetInt("Level")==3 || (PlayerPrefs.GetInt("Level")==6) || PlayerPrefs.GetInt("Level")==9 || PlayerPrefs.GetInt("Level")==12 || PlayerPrefs.GetInt("Level")==15)){
 				// A y of -0.44 brings a dialog on screen, and -5 moves it off again.
 				iTween.MoveTo(dialog, iTween.Hash("y", -0.44f, "easeType", iTween.EaseType.easeOutBack, "loopType", iTween.LoopType.none,"time", 1.0f));
 			}

@@ -207,9 +207,9 @@ public class HudCameraScript : MonoBehaviour {
 				NOFun();
 			}
 		}
-		// Tiers use the fraction of time left. Above 0.9 the earlier value stays. At exactly 0.5
-		// or 0.3 the later check wins, so 0.5 pays 120.
-		if(timeBarValue<=0.9f&&timeBarValue>=0.5f){
+		// Tiers use the fraction of time left. At exactly 0.5 or 0.3 the later check wins, so 0.5
+		// pays 120.
+		if(timeBarValue<=1.0f&&timeBarValue>=0.5f){
 			earning = 150;
 		}
 		if(timeBarValue<=0.5f&&timeBarValue>=0.3f){

@@ -156,7 +156,7 @@ public class GameTests {
 
 	[Fact]
 	public void EarningTierFollowsTheShareOfTimeLeft() {
-		foreach ((string wait, int earning) in new[] { ("5", 0), ("55", 120), ("75", 90) }) {
+		foreach ((string wait, int earning) in new[] { ("5", 150), ("55", 120), ("75", 90) }) {
 			Play("Level1", "set Level 1", "wait " + wait, "enter stone EndPoint", "wait 1.1");
 			Assert.Equal(earning, PlayerPrefs.GetInt("Earning"));
 		}
