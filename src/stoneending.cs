@@ -28,11 +28,11 @@ public class stoneending : MonoBehaviour
         int j = PlayerPrefs.GetInt("Level");
         // Odd levels up to 9 and levels 2, 4 and 8 loop the arrow up to y = 1 over 2 seconds. Any
         // other level leaves it still.
-        if (j == (int)1 || j == (int)3 || j == (int)5 || j == (int)7 || j == (int)9 )
+        if (j == 1 || j == 3 || j == 5 || j == 7 || j == 9 )
         {
             iTween.MoveTo(arrow, iTween.Hash("y", 1f, "easeType", iTween.EaseType.easeOutBack, "loopType", iTween.LoopType.loop, "time", 2.0f, "delay", 0.0f));
         }
-        if (j == (int)2 || j == (int)4 || j==(int)8)
+        if (j == 2 || j == 4 || j==8)
         {
             iTween.MoveTo(arrow, iTween.Hash("y", 1f, "easeType", iTween.EaseType.easeOutBack, "loopType", iTween.LoopType.loop, "time", 2.0f, "delay", 0.0f));
         }
