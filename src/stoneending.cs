@@ -25,14 +25,14 @@ public class stoneending : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        int j = PlayerPrefs.GetInt("Level");
+        int level = PlayerPrefs.GetInt("Level");
         // Odd levels up to 9 and levels 2, 4 and 8 loop the arrow up to y = 1 over 2 seconds. Any
         // other level leaves it still.
-        if (j == 1 || j == 3 || j == 5 || j == 7 || j == 9 )
+        if (level == 1 || level == 3 || level == 5 || level == 7 || level == 9 )
         {
             iTween.MoveTo(arrow, iTween.Hash("y", 1f, "easeType", iTween.EaseType.easeOutBack, "loopType", iTween.LoopType.loop, "time", 2.0f, "delay", 0.0f));
         }
-        if (j == 2 || j == 4 || j==8)
+        if (level == 2 || level == 4 || level==8)
         {
             iTween.MoveTo(arrow, iTween.Hash("y", 1f, "easeType", iTween.EaseType.easeOutBack, "loopType", iTween.LoopType.loop, "time", 2.0f, "delay", 0.0f));
         }
