@@ -76,7 +76,7 @@ public class GameOver : MonoBehaviour {
 			mAudioSource2.clip = levelCompleteClip;
 			mAudioSource2.Play();
 			// Levels 3, 6, 9, 12 and 15 slide the dialog in until the player has rated.
-			if(PlayerPrefs.GetInt("RateUs")==0 && (PlayerPrefs.GetInt("Level")==3 || (PlayerPrefs.GetInt("Level")==6) || PlayerPrefs.GetInt("Level")==9 || PlayerPrefs.GetInt("Level")==12 || PlayerPrefs.GetInt("Level")==15)){
+			if(PlayerPrefs.GetInt("RateUs")==0 && (PlayerPrefs.GetInt("Level")==3 || PlayerPrefs.GetInt("Level")==6 || PlayerPrefs.GetInt("Level")==9 || PlayerPrefs.GetInt("Level")==12 || PlayerPrefs.GetInt("Level")==15)){
 				// A y of -0.44 brings a dialog on screen, and -5 moves it off again.
 				iTween.MoveTo(dialog, iTween.Hash("y", -0.44f, "easeType", iTween.EaseType.easeOutBack, "loopType", iTween.LoopType.none,"time", 1.0f));
 			}
