@@ -175,7 +175,7 @@ public class HudCameraScript : MonoBehaviour {
 		if(!isPause){
 			mytime -= Time.deltaTime;
 			if(!gameOver)
-			timeBarValue =  (mytime-Time.deltaTime)/(totalTime);
+			timeBarValue =  (mytime-Time.deltaTime)/totalTime;
 		}
 		if(endPosition && !gameOver){
 			PlayerPrefs.SetInt("Earning",earning);
@@ -329,14 +329,12 @@ public class HudCameraScript : MonoBehaviour {
 			CameraTarget.transform.localRotation  = Quaternion.Euler(0f, -80f, 0f);
 			smoothFollowScript.distance = 4.0f;
 			smoothFollowScript.height = 1f;
-			cameraPosition++;
 			cameraPosition = 1;
 		break;
 		case 5:
 			CameraTarget.transform.localRotation  = Quaternion.Euler(0f, 0f, 0f);
 			smoothFollowScript.distance = 4.0f;
 			smoothFollowScript.height = 1f;
-			cameraPosition++;
 			cameraPosition = 1;
 		break;
 		
