@@ -140,7 +140,7 @@ public static class Player {
 			Add<Camera>("Main Camera").gameObject.tag = "MainCamera";
 			LevelSelection selection = Add<LevelSelection>("LevelSelection");
 			selection.levelButton = new Button[15];
-			for (int i = 0; i < 15; i++) {
+			for (int i = 0; i < selection.levelButton.Length; i++) {
 				selection.levelButton[i] = Add<Button>("Level" + (i + 1));
 				Get("Lock" + (i + 1)).transform.SetParent(selection.levelButton[i].transform);
 			}
